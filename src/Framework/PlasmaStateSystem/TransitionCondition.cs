@@ -1,0 +1,4 @@
+namespace Framework.PlasmaStateSystem
+{
+    public delegate bool TransitionCondition();
+}

@@ -1,0 +1,13 @@
+namespace Framework.Sharing
+{
+    /// <summary>
+    /// Stores registrees and fetches one back by its concrete type.
+    /// </summary>
+    public interface TypeRegisterlike<RegistreeType>
+    {
+        void Register(RegistreeType registree);
+
+        RegistreeTypeType Get<RegistreeTypeType>()
+            where RegistreeTypeType : RegistreeType;
+    }
+}
