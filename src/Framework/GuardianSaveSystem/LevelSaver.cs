@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Framework.Entities;
-using Framework.Generic;
 using Framework.Extensions;
 
 

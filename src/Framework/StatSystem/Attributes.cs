@@ -6,7 +6,6 @@ using Framework.Entities;
 using Framework.InteractionSystem;
 using Framework.StatSystem;
 using Assets.Framework.Classes.Experiments;
-using Framework.Administration;
 
 namespace Framework.StatSystem
 {
@@ -263,9 +262,9 @@ namespace Framework.StatSystem
         /// <summary>
         /// currentValue stays 0 until GetValue first runs; GetCurrentValue before that returns 0.
         /// </summary>
-        public Stat (float value)
+        public Stat (float baseValue)
         {
-            this.baseValue = value;
+            this.baseValue = baseValue;
             this.modifiers = new List<Modifierlike> ();
         }
 
@@ -400,6 +399,10 @@ namespace Framework.StatSystem
         public StatEffect (StatModifiers statModifiers, float time) : this(statModifiers)
         {
             effectTimer = new Utility.UnityTimer (time, false);
+        }
+
+        public StatEffect (StatType.Id id, Modifierlike modifier, float time) : this(new StatModifiers { { id, modifier } }, time)
+        {
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using Framework.Debugging;
 using Framework.Extensions;
 using Project.Player;
 using Project.Sound;
-using Project.Events;
 
 namespace Project.Actors {
 	public class ActorClassifier : CoreBehaviour {

@@ -9,7 +9,6 @@ using Framework.Debugging;
 
 using Project.Actors;
 using Project.Triggers;
-using Project.Events;
 using Project.Player;
 using Project.Sound;
 

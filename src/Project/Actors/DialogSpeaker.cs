@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Framework.Entities;
 
-using Project.Events;
 using Project.Triggers;
 using Framework.Extensions;
 using Project.Player;

@@ -1,12 +1,9 @@
 using Framework.ActorComponents;
 using UnityEngine;
 using Framework.Extensions;
-using Framework.Administration;
 
 using Project.ActorComponents;
 using Project.World;
-using Project.EventSensors;
-using Project.Events;
 using Project.Actors;
 using Project.Sound;
 using Project.Triggers;

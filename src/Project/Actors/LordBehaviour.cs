@@ -3,7 +3,6 @@ using UnityEngine;
 using Framework.Extensions;
 using Framework.Utility;
 
-using Project.Events;
 using Project.Triggers;
 using Project.Player;
 using Project.World;

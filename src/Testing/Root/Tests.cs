@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Reflection;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace Testing.Root
 {
