@@ -24,12 +24,11 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static int frameCount;
 
-		/// <summary>Empties the scene and resets time, input, resources and logged lines.</summary>
+		/// <summary>Destroys the scene's objects and resets time, input, resources and drawn lines.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject gameObject in scene.ToList())
-				gameObject.inScene = false;
-			scene.Clear();
+				DestroyNow(gameObject);
 			contacts.Clear();
 			pendingDestroys.Clear();
 			coroutines.Clear();

@@ -7,7 +7,7 @@ using Framework.GuardianSaveSystem;
 namespace Framework.ActorComponents
 {
 	[AddComponentMenu("Scripts/Framework/Experiments/Actor Components/Player Test Move Logic")]
-	public class PlayerTestMoveLogic : CoreBehaviour
+	public class PlayerTestMoveLogic : CoreBehaviour, Savable
 	{
 		public Vector3 inputVector;
 		private Transform forwardReference;

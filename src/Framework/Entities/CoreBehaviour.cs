@@ -204,6 +204,8 @@ namespace Framework.Entities
 		#region Statable
 		public void SetInitialState(params Statelike[] state)
 		{
+			stateMachine = new StateMachine();
+			stateMachine.SetInitialState(state);
 		}
 
 		public Statelike[] GetState()

@@ -38,9 +38,8 @@ namespace Framework.GuardianSaveSystem
 		{
 			if(Input.GetKeyDown(KeyCode.F))
 			{
-				// The load path has no ".txt" suffix, unlike the file written in InnerAwake, and
 				// FileMode.Open throws when no such file exists.
-				using(FileStream fs = new FileStream(path + gameObject.GetInstanceID(), FileMode.Open))
+				using(FileStream fs = new FileStream(path + gameObject.GetInstanceID() + ".txt", FileMode.Open))
 				{
 					fs.Flush();
 				}

@@ -34,13 +34,14 @@ namespace Framework.GuardianSaveSystem
 		
 		private void SaveLevel()
 		{
-			// Only saving is implemented; LoadLevel is empty.
 			Moment moment = new Moment("Save");
 			moment.SaveScene();
 		}
 		
 		private void LoadLevel()
 		{
+			Moment moment = new Moment("Save");
+			moment.LoadScene();
 		}
 		
 		private void Log(string message)

@@ -119,10 +119,15 @@ namespace Framework.StatSystem
         }
     }
 
-    public class NullAttributes : Attributes
+    public class NullAttributes : Attributes, NullComponentlike
     {
         public NullAttributes () : base ()
         {
+        }
+
+        public CoreBehaviour Clone ()
+        {
+            return (CoreBehaviour)MemberwiseClone ();
         }
     }
     [Obsolete ("Not currently required")]

@@ -31,6 +31,7 @@ namespace Project.Actors {
 		}
 
 		void Reset(PlayerDeathHandler.ResetLevelAction action) {
+			transform.position = startPosition;
 		}
 	}
 }
