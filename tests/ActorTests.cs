@@ -204,16 +204,16 @@ public class WoundTests : GameTest
 		CoreBehaviour foe = Actor("Foe", 1, Vector3.zero).GetComponent<ActorClassifier>();
 		CoreBehaviour friend = Actor("Friend", 0, Vector3.zero).GetComponent<ActorClassifier>();
 
-		victim.Interact(new Woundable.HurtAction(friend, 10f, Vector3.left));
+		victim.Interact(new Woundable.HurtAction(friend, 10f, new Vector3(-1f, 0f, 0f)));
 		Assert.Equal(0, woundable.wounds);
-		victim.Interact(new Woundable.HurtAction(foe, 10f, Vector3.left));
+		victim.Interact(new Woundable.HurtAction(foe, 10f, new Vector3(-1f, 0f, 0f)));
 		Assert.Equal(1, woundable.wounds);
 		Assert.True(victim.GetComponent<Rigidbody>().velocity.x > 0f);
-		victim.Interact(new Woundable.HurtAction(foe, 10f, Vector3.left));
+		victim.Interact(new Woundable.HurtAction(foe, 10f, new Vector3(-1f, 0f, 0f)));
 		Assert.Equal(1, woundable.wounds);
 
 		Engine.Step(52);
-		victim.Interact(new Woundable.HurtAction(foe, 10f, Vector3.left));
+		victim.Interact(new Woundable.HurtAction(foe, 10f, new Vector3(-1f, 0f, 0f)));
 		Assert.Equal(2, woundable.wounds);
 
 		victim.Interact(new Woundable.HealAction());
@@ -229,7 +229,7 @@ public class WoundTests : GameTest
 		victim.SetActive(true);
 		CoreBehaviour foe = Make("Foe", typeof(ActorClassifier)).GetComponent<ActorClassifier>();
 
-		victim.Interact(new Woundable.HurtAction(foe, 10f, Vector3.left));
+		victim.Interact(new Woundable.HurtAction(foe, 10f, new Vector3(-1f, 0f, 0f)));
 		Assert.Equal(0, victim.GetComponent<Woundable>().wounds);
 	}
 

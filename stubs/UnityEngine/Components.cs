@@ -55,9 +55,7 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Impulse
 	}
 
 	/// <summary>Moved by velocity each frame; no gravity and no collision response.</summary>
@@ -75,13 +73,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
+			velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
 		}
 	}
 
@@ -98,8 +90,6 @@ namespace UnityEngine
 		public Collider collider;
 
 		public Collision(Collider collider) { this.collider = collider; }
-
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public static class Physics
@@ -121,7 +111,7 @@ namespace UnityEngine
 				if (Engine.RayHitsBox(origin, dir, collider, out distance) && distance <= maxDistance && distance < nearest)
 				{
 					nearest = distance;
-					hit = new RaycastHit { collider = collider, transform = collider.transform, distance = distance, point = origin + dir * distance };
+					hit = new RaycastHit { collider = collider, transform = collider.transform };
 				}
 			}
 			return hit.collider != null;
