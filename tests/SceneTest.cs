@@ -26,7 +26,7 @@ public abstract class SceneTest : IDisposable
 		ServiceLocator<ItemDefinitions, NullItemDefinitions>.Provide(null);
 		Directory.CreateDirectory(folder);
 		Directory.SetCurrentDirectory(folder);
-		Application.dataPath = folder;
+		Application.dataPath = Path.Combine(folder, "Assets");
 		Console.SetOut(log);
 	}
 

@@ -190,7 +190,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return ownerObject; } }
 		public Transform transform { get { return ownerObject.transform; } }
-		public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
 
 		public override string name
 		{
