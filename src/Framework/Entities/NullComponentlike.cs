@@ -1,7 +1,7 @@
 namespace Framework.Entities
 {
     /// <summary>
-    /// A stand-in entity component that hands out copies of itself.
+    /// A null entity component that hands out copies of itself.
     /// </summary>
     public interface NullComponentlike
     {
