@@ -240,15 +240,7 @@ namespace UnityEngine
 		{
 			if (obj == null)
 				return;
-			GameObject gameObject = obj as GameObject;
-			if (gameObject == null)
-			{
-				Component component = (Component)obj;
-				if (component is Behaviour && ((Behaviour)component).awoken) Send((Behaviour)component, "OnDestroy");
-				component.gameObject.components.Remove(component);
-				component.destroyed = true;
-				return;
-			}
+			GameObject gameObject = (GameObject)obj;
 			for (int i = gameObject.transform.childCount - 1; i >= 0; i--)
 				DestroyNow(gameObject.transform.GetChild(i).gameObject);
 			foreach (Behaviour behaviour in gameObject.GetComponents<Behaviour>().Where(b => b.awoken))

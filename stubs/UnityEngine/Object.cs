@@ -58,16 +58,16 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject clone = Engine.Clone(original is Component ? ((Component)original).gameObject : (GameObject)original);
+			GameObject clone = Engine.Clone((GameObject)original);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			Engine.Activate(clone);
-			return original is Component ? (Object)clone.GetComponent(original.GetType()) : clone;
+			return clone;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			Transform source = original is Component ? ((Component)(Object)original).transform : ((GameObject)(Object)original).transform;
+			Transform source = ((GameObject)(Object)original).transform;
 			return (T)Instantiate(original, source.position, source.rotation);
 		}
 
