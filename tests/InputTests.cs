@@ -135,15 +135,16 @@ public class DrawTests : SceneTest
 	}
 
 	[Fact]
-	public void ACubeStandsOnItsCornerAndCollapsesWithTheDefaultQuaternion()
+	public void ACubeStandsOnItsCornerAndWithoutARotationDrawsTheIdentityCube()
 	{
 		Draw.Cube(Vector3.one, Quaternion.identity, 2f, Color.red);
 		Assert.Equal(new[] { Vector3.one, new Vector3(3f, 1f, 1f) }, Debug.lines[0]);
 		Assert.Equal(new[] { new Vector3(3f, 3f, 1f), new Vector3(3f, 3f, 3f) }, Debug.lines[11]);
+		Vector3[][] identityCube = Debug.lines.ToArray();
 
 		Debug.lines.Clear();
 		Draw.Cube(Vector3.one, 2f, Color.red);
-		Assert.All(Debug.lines, line => Assert.Equal(new[] { Vector3.one, Vector3.one }, line));
+		Assert.Equal(identityCube, Debug.lines);
 	}
 
 	[Fact]

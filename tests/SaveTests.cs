@@ -127,6 +127,7 @@ public class GameDataTests : SceneTest
 		GameObject prefab = new GameObject("Barrel");
 		Resources.Register("Barrel", prefab);
 		prefab.AddComponent<SaveStateBehaviour>().prefabName = "Barrel";
+		prefab.AddComponent<Rigidbody>();
 	}
 
 	static GameObject Barrel(Vector3 position)
@@ -162,7 +163,8 @@ public class GameDataTests : SceneTest
 	public void LoadRemovesLaterObjectsAndRecreatesDestroyedOnes()
 	{
 		GameObject kept = Barrel(Vector3.zero);
-		GameObject destroyed = Barrel(Vector3.one);
+		GameObject destroyed = Barrel(new Vector3(0f, 0f, 5f));
+		destroyed.GetComponent<Rigidbody>().velocity = Vector3.right;
 		GameData.Save();
 		Object.DestroyImmediate(destroyed);
 		GameObject later = Barrel(Vector3.one);
@@ -172,6 +174,9 @@ public class GameDataTests : SceneTest
 		Assert.True(later == null);
 		Assert.True(kept != null);
 		Assert.Equal(new[] { "Barrel", "Barrel(Clone)" }, Object.FindObjectsOfType<SaveStateBehaviour>().Select(s => s.name).OrderBy(n => n));
+		GameObject restored = GameObject.Find("Barrel(Clone)");
+		Assert.Equal(new Vector3(0f, 0f, 5f), restored.transform.position);
+		Assert.Equal(Vector3.right, restored.GetComponent<Rigidbody>().velocity);
 	}
 
 	[Fact]

@@ -112,6 +112,10 @@ namespace Framework.DataHandling
 				SaveStateBehaviour instantiatedObject = (SaveStateBehaviour)GameObject.Instantiate(prefab).GetComponent(typeof(SaveStateBehaviour));
 
 				int instanceID = toRestore[i].GetID();
+
+				FS = new FileStream(path + instanceID, FileMode.Open);
+				instantiatedObject.LoadData((DataCollection)BF.Deserialize(FS));
+				FS.Close();
                 
 				SaveHeader();
 			}

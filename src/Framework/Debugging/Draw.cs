@@ -43,13 +43,9 @@ namespace Framework.Debugging
 				Debug.DrawLine(origin, target, color);
 		}
 		
-		/// <summary>
-		/// new Quaternion() is all zeros, not Quaternion.identity; the vertices all rotate to zero
-		/// length and this overload collapses to a point.
-		/// </summary>
 		public static void Cube(Vector3 position, float size, Color color)
 		{
-			Cube(position, new Quaternion(), size, color);
+			Cube(position, Quaternion.identity, size, color);
 		}
 		
 		/// <summary>
