@@ -90,6 +90,8 @@ public class BroadcastTests : SceneTest
 	public void AnnounceReachesEverySubscriber()
 	{
 		Services();
+		// A null subscriber ahead of the others is dropped, and the others still receive.
+		ServiceLocator<ActionMediator, NullActionMediator>.Get().Subscribe<Ping>(null);
 		GameObject first = Inactive("First", typeof(PingCounter));
 		first.GetComponent<PingCounter>().global = true;
 		first.SetActive(true);

@@ -14,11 +14,12 @@ namespace Framework.InteractionSystem
       if ( messageMap.ContainsKey( action.GetType() ) )
       {
         for ( int i = 0; i < messageMap[action.GetType()].Count; i++ )
-        { // If null is found (destroyed gameobject) remove and end iteration.
+        { // If null is found (destroyed gameobject) remove it and go on with the next.
           if ( messageMap[action.GetType()][i] == null )
           { // <--- Handles the case where game object is destroyed.
             messageMap[action.GetType()].RemoveAt( i );
-            break;
+            i--;
+            continue;
           }
           if ( messageMap[action.GetType()][i].Receive( action ) )
           { // <--- Normal mediator functionality.
