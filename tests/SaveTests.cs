@@ -126,7 +126,7 @@ public class GameDataTests : SceneTest
 		Directory.CreateDirectory(GameData.path);
 		GameObject prefab = new GameObject("Barrel");
 		Resources.Register("Barrel", prefab);
-		prefab.AddComponent<SaveStateBehaviour>().prefabName = "Barrel";
+		prefab.AddComponent<SaveStateBehaviour>();
 		prefab.AddComponent<Rigidbody>();
 	}
 
@@ -177,6 +177,12 @@ public class GameDataTests : SceneTest
 		GameObject restored = GameObject.Find("Barrel(Clone)");
 		Assert.Equal(new Vector3(0f, 0f, 5f), restored.transform.position);
 		Assert.Equal(Vector3.right, restored.GetComponent<Rigidbody>().velocity);
+		Assert.DoesNotContain("PrefabNotFoundException", Log);
+
+		// The restored object is saved under its new id, so loading again restores it again.
+		restored.transform.position = Vector3.zero;
+		GameData.Load();
+		Assert.Equal(new Vector3(0f, 0f, 5f), restored.transform.position);
 	}
 
 	[Fact]

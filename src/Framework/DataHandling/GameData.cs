@@ -117,8 +117,11 @@ namespace Framework.DataHandling
 				instantiatedObject.LoadData((DataCollection)BF.Deserialize(FS));
 				FS.Close();
                 
-				SaveHeader();
+				//Saved again under its new ID, which the header lists from now on.
+				SaveGameObject(instantiatedObject);
 			}
+
+			SaveHeader();
 		}
 		
 		private static void LoadGameObject(SaveStateBehaviour gameObject)
