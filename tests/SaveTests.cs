@@ -13,10 +13,11 @@ public class MomentSaveTests : SceneTest
 	/// <summary>A crate as a scene holds it: a marker, a test value, a player's move logic.</summary>
 	static readonly System.Type[] crateComponents = { typeof(SaveMarker), typeof(TestSaveBehaviour), typeof(PlayerTestMoveLogic), typeof(Rigidbody) };
 
-	static GameObject Crate(string name, Vector3 position)
+	static GameObject Crate(string name, Vector3 position, int id = 0)
 	{
 		GameObject crate = Inactive(name, crateComponents);
 		crate.transform.position = position;
+		crate.GetComponent<SaveMarker>().id = id;
 		crate.SetActive(true);
 		return crate;
 	}
@@ -67,6 +68,21 @@ public class MomentSaveTests : SceneTest
 		GameObject recreated = GameObject.FindGameObjectsWithTag("Test").Single();
 		Assert.Equal("Crate(Clone)", recreated.name);
 		Assert.Equal(new Vector3(4f, 0f, 0f), recreated.transform.position);
+	}
+
+	[Fact]
+	public void AMarkerWithAnIdSetInTheSceneIsMatchedAfterTheSceneIsBuiltAgain()
+	{
+		Crate("Crate", new Vector3(2f, 0f, 0f), 7);
+		new Moment("Slot").SaveScene();
+		Engine.Reset();
+		GameObject crate = Crate("Crate", Vector3.zero, 7);
+
+		new Moment("Slot").LoadScene();
+		Engine.Step();
+
+		Assert.True(crate != null);
+		Assert.Equal(new Vector3(2f, 0f, 0f), crate.transform.position);
 	}
 
 	[Fact]

@@ -62,8 +62,12 @@ namespace Framework.GuardianSaveSystem
 
     protected override void InnerAwake()
     {
-      // The id is this run's instance id and is used to match markers against saved entries.
-      id = gameObject.GetInstanceID();
+      // The id matches markers against saved entries. One set in the scene is kept, so it still
+      // matches after a reload or restart; else it is this run's instance id.
+      if ( id == 0 )
+      {
+        id = gameObject.GetInstanceID();
+      }
       if ( string.IsNullOrEmpty( prefabName ) )
       {
         // The 7-character "(Clone)" suffix is stripped so Resources.Load can find the prefab, e.g.
