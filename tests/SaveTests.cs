@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
 using Framework.ActorComponents;
 using Framework.DataHandling;
 using Framework.GuardianSaveSystem;
@@ -199,6 +202,20 @@ public class GameDataTests : SceneTest
 		restored.transform.position = Vector3.zero;
 		GameData.Load();
 		Assert.Equal(new Vector3(0f, 0f, 5f), restored.transform.position);
+	}
+
+	[Fact]
+	public void LoadRefusesASaveFileThatHoldsATypeFromOutsideTheGame()
+	{
+		GameObject barrel = Barrel(Vector3.zero);
+		GameData.Save();
+		SaveStateBehaviour saved = barrel.GetComponent<SaveStateBehaviour>();
+		DataCollection data = saved.SaveData();
+		data.Add("Note", new StringBuilder("changed by hand"));
+		using (FileStream file = File.Create(GameData.path + saved.GetInstanceID()))
+			new BinaryFormatter().Serialize(file, data);
+
+		Assert.Throws<SerializationException>(() => GameData.Load());
 	}
 
 	[Fact]

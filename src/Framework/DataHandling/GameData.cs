@@ -3,6 +3,7 @@ using System.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
+using Framework.Utility;
 
 namespace Framework.DataHandling
 {
@@ -82,6 +83,7 @@ namespace Framework.DataHandling
 		{						
 			FileStream FS = new FileStream(path + "header", FileMode.Open);
 			BinaryFormatter BF = new BinaryFormatter();
+			BF.Binder = new SaveFileBinder();
 			
 			DataID[] dataIDs = (DataID[])BF.Deserialize(FS);
 			
@@ -131,6 +133,7 @@ namespace Framework.DataHandling
 				//Load dataCollection using the serializer.
 				FileStream FS = new FileStream(path + gameObject.GetInstanceID(), FileMode.Open);
 				BinaryFormatter BF = new BinaryFormatter();
+				BF.Binder = new SaveFileBinder();
 				
 				DataCollection data = (DataCollection)BF.Deserialize(FS);
 				gameObject.LoadData(data);

@@ -52,6 +52,7 @@ namespace Framework.Utility
 
             using (FileStream stream = new FileStream (filePath, FileMode.Open)) {
                 BinaryFormatter formatter = new BinaryFormatter ();
+                formatter.Binder = new SaveFileBinder ();
                 data = (DataType)formatter.Deserialize (stream);
                 stream.Flush ();
             }
