@@ -85,10 +85,14 @@ namespace Framework.DataHandling
 			BinaryFormatter BF = new BinaryFormatter();
 			BF.Binder = new SaveFileBinder();
 			
-			DataID[] dataIDs = (DataID[])BF.Deserialize(FS);
-			
-			FS.Flush();
-			FS.Close();
+			DataID[] dataIDs;
+			using (FS)
+			{
+				dataIDs = (DataID[])BF.Deserialize(FS);
+				
+				FS.Flush();
+				FS.Close();
+			}
 
 			DataID[] currentDataIDs = gameObjects.Select(i => i.GetDataID()).ToArray();
 
@@ -115,9 +119,11 @@ namespace Framework.DataHandling
 
 				int instanceID = toRestore[i].GetID();
 
-				FS = new FileStream(path + instanceID, FileMode.Open);
-				instantiatedObject.LoadData((DataCollection)BF.Deserialize(FS));
-				FS.Close();
+				using (FS = new FileStream(path + instanceID, FileMode.Open))
+				{
+					instantiatedObject.LoadData((DataCollection)BF.Deserialize(FS));
+					FS.Close();
+				}
                 
 				//Saved again under its new ID, which the header lists from now on.
 				SaveGameObject(instantiatedObject);
@@ -131,15 +137,17 @@ namespace Framework.DataHandling
 			try
 			{
 				//Load dataCollection using the serializer.
-				FileStream FS = new FileStream(path + gameObject.GetInstanceID(), FileMode.Open);
-				BinaryFormatter BF = new BinaryFormatter();
-				BF.Binder = new SaveFileBinder();
-				
-				DataCollection data = (DataCollection)BF.Deserialize(FS);
-				gameObject.LoadData(data);
+				using (FileStream FS = new FileStream(path + gameObject.GetInstanceID(), FileMode.Open))
+				{
+					BinaryFormatter BF = new BinaryFormatter();
+					BF.Binder = new SaveFileBinder();
+					
+					DataCollection data = (DataCollection)BF.Deserialize(FS);
+					gameObject.LoadData(data);
 
-				FS.Flush();
-				FS.Close();
+					FS.Flush();
+					FS.Close();
+				}
 			}
 			catch (IOException)
 			{
