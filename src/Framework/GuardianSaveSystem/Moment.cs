@@ -107,7 +107,7 @@ namespace Framework.GuardianSaveSystem
             Log( "Prefab: " + datas[i].GetPrefabName() );
             GameObject newObject = (GameObject) Object.Instantiate(
                 Resources.Load( datas[i].GetPrefabName() ),
-                Vector3.zero, new Quaternion() );
+                Vector3.zero, Quaternion.identity );
             newObject.GetComponent<SaveMarker>().LoadComponents( datas[i] );
           }
         }

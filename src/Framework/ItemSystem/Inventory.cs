@@ -51,7 +51,7 @@ namespace Framework.ItemSystem
       {
         GameObject item = (GameObject) Object.Instantiate(
             Resources.Load( action.GetItem().GetName() ),
-            transform.position, new Quaternion() );
+            transform.position, Quaternion.identity );
         DirectInteract( item, new SetupItemProperties( this, action.GetItem(), this ) );
         items.Remove( action.GetItem() );
       }

@@ -33,9 +33,8 @@ namespace Framework.Utility
 
         public void Write (object data)
         {
-            // OpenOrCreate does not truncate, so a shorter payload leaves old bytes from a longer
-            // one at the end.
-            using (FileStream stream = new FileStream (filePath, FileMode.OpenOrCreate)) {
+            // Create truncates, so a shorter payload leaves no old bytes from a longer one.
+            using (FileStream stream = new FileStream (filePath, FileMode.Create)) {
                 BinaryFormatter formatter = new BinaryFormatter ();
                 formatter.Serialize (stream, data);
                 stream.Flush ();
