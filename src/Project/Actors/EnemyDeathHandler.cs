@@ -25,7 +25,7 @@ namespace Project.Actors {
 
 			deathTimer = new Framework.Utility.UnityTimer(deathHangTime, false);
 
-			renderer = Framework.Extensions.GameObjectExtender.RecursivelyFindChild(transform, "Visual").GetComponent<SpriteRenderer>();
+			renderer = transform.RecursivelyFindChild("Visual").GetComponent<SpriteRenderer>();
 			collider = GetComponent<Collider>();
 		}
 

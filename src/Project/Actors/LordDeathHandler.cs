@@ -27,7 +27,7 @@ namespace Project.Actors {
 
 			deathTimer = new Framework.Utility.UnityTimer(deathHangTime, false);
 
-			renderer = Framework.Extensions.GameObjectExtender.RecursivelyFindChild(transform, "Visual").GetComponent<MeshRenderer>();
+			renderer = transform.RecursivelyFindChild("Visual").GetComponent<MeshRenderer>();
 			collider = GetComponent<Collider>();
 		}
 
