@@ -70,7 +70,6 @@ namespace Framework.PlasmaStateSystem
     /// </summary>
     public bool IsSubstate( Statelike superstate )
     {
-      bool isSuperstate = false;
       if ( this.superstate != null )
       {
         if ( this.superstate == superstate )
@@ -82,7 +81,7 @@ namespace Framework.PlasmaStateSystem
           return this.superstate.IsSubstate( superstate );
         }
       }
-      return isSuperstate;
+      return false;
     }
 
     /// <summary>
@@ -94,7 +93,7 @@ namespace Framework.PlasmaStateSystem
       Statelike handlerState = null;
       if ( transitions.ContainsKey( spark.GetType() ) )
       {
-        handlerState = (Statelike)this;
+        handlerState = this;
       }
       else if ( superstate != null )
       {
@@ -118,7 +117,7 @@ namespace Framework.PlasmaStateSystem
         }
         return leafStates.ToArray();
       }
-      return new Statelike[] { (Statelike) this };
+      return new Statelike[] { this };
     }
 
     public void SetTransition<SparkType>( Statelike targetState ) where SparkType : Sparklike
