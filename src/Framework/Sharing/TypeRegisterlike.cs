@@ -7,7 +7,7 @@ namespace Framework.Sharing
     {
         void Register(RegistreeType registree);
 
-        RegistreeTypeType Get<RegistreeTypeType>()
-            where RegistreeTypeType : RegistreeType;
+        ConcreteRegistreeType Get<ConcreteRegistreeType>()
+            where ConcreteRegistreeType : RegistreeType;
     }
 }
