@@ -45,8 +45,8 @@ namespace Testing.StatSystem
             stat.SetSuperstat(superSuperstat);
 
             Assert(stat.GetModifiers().Count, 2, "Modifier count = 2");
-            // Modifiers chain through both superstat levels: (1 + 1) × 2 = 3, two modifiers in
-            // total.
+            // Modifiers chain through both superstat levels: 1 + 1 × (2 − 1) + 1 = 3, two
+            // modifiers in total.
             Assert(stat.GetValue(), 3f, "Value = 3");
         }
 
@@ -94,7 +94,7 @@ namespace Testing.StatSystem
             stat.AddModifier(shiftModifier);
             stat.AddModifier(scaleModifier);
 
-            // Shift applies before scale: (1 + 1) × 3 = 4, not 1 × 3 + 1.
+            // The shift adds 1 and the scale adds the base times 2: 1 + 1 + 1 × (3 − 1) = 4.
             Assert(stat.GetValue(), 4f, "Value = 4");
         }
 
